@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Controls;
-using System.Windows.Browser;
 using System.Collections.Generic;
 using System.Windows;
 

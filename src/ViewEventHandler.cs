@@ -1,9 +1,6 @@
 using System;
 using System.Windows;
-using System.Windows.Browser;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media.Animation;
 using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
