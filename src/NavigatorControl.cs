@@ -223,11 +223,13 @@ namespace ZalmeLor
 
         private void NavigateToView_Callback(object tag)
         {
+            // If callback is cancelNavigation we dont navigate
+            if (tag.ToString() != "continueNavigation")
+                return;
+
             // If there is no next view, the navigator is cleared
             if (_nextViewType == null)
             {
-                // A null target clears both views and the history before the tag is checked, even
-                // when the user cancelled.
                 _contentControl1.Content = null;
                 _contentControl2.Content = null;
 
@@ -237,10 +239,6 @@ namespace ZalmeLor
                 _previousPreviousViewType = null;
                 return;
             }
-
-            // If callback is cancelNavigation we dont navigate
-            if (tag.ToString() != "continueNavigation")
-                return;
 
             // Compare types of current view and new view
             // If they are the same "do not navigate"
@@ -301,9 +299,9 @@ namespace ZalmeLor
         {
             if (_previousPreviousViewType == null)
                 return;
-            _animationMode = _animationMode == AnimationMode.Forward ?
-                              AnimationMode.Backward :
-                              AnimationMode.Forward;
+            _animationMode = _animationMode == AnimationMode.Backward ?
+                              AnimationMode.Forward :
+                              AnimationMode.Backward;
             NavigateToView(_previousPreviousViewType, _animationMode);
         }
 
