@@ -73,7 +73,7 @@ namespace ZalmeLor
                 StackPanel messagePanel = new StackPanel();
                 // Row index 2 is past the two defined rows; the grid places it in its last row.
                 messagePanel.SetValue(Grid.RowProperty, 2);
-                messagePanel.Orientation = Orientation.Vertical;
+                messagePanel.Orientation = Orientation.Horizontal;
                 messagePanel.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
 
                 double buttonsWidth = 0;

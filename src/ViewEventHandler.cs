@@ -37,7 +37,10 @@ namespace ZalmeLor
 
                 viewModel.ShowMessageWindow += (sender, e) =>
                                                {
-                                                   var msgWindow = new MessageWindow(e.Message, e.Caption, e.Buttons, e.Callback, e.MessageWindowStyle);
+                                                   // Without buttons the window gets its single "OK" button.
+                                                   var msgWindow = e.Buttons == null
+                                                                       ? new MessageWindow(e.Message, e.Caption, e.Callback, e.MessageWindowStyle)
+                                                                       : new MessageWindow(e.Message, e.Caption, e.Buttons, e.Callback, e.MessageWindowStyle);
                                                    // Show does not block; the result reaches e.Callback
                                                    // later through the window's Closed handler.
                                                    msgWindow.Show();
