@@ -77,15 +77,9 @@ namespace System.Windows
 
     public struct GridLength
     {
-        public GridLength(double value, GridUnitType type) : this()
+        public GridLength(double value, GridUnitType type)
         {
-            Value = value;
-            GridUnitType = type;
         }
-
-        public double Value { get; private set; }
-
-        public GridUnitType GridUnitType { get; private set; }
     }
 
     public class FrameworkElement : DependencyObject
@@ -226,8 +220,6 @@ namespace System.Windows
     {
         private readonly List<VisualState> _states = new List<VisualState>();
 
-        public string Name { get; internal set; }
-
         public IList States { get { return _states; } }
 
         public VisualState CurrentState { get; internal set; }
@@ -354,21 +346,18 @@ namespace System.Windows.Controls
             if (type == null)
                 throw new InvalidOperationException("The template of " + GetType().Name + " names the unknown element " + element.Name.LocalName);
             var built = (FrameworkElement)Activator.CreateInstance(type);
-            XAttribute name = element.Attributes().FirstOrDefault(attribute => attribute.Name.LocalName == "Name");
-            if (name != null)
-            {
-                built.Name = name.Value;
-                _templateChildren[name.Value] = built;
-            }
+            built.Name = XamlName(element);
+            if (built.Name != null)
+                _templateChildren[built.Name] = built;
             foreach (XElement child in element.Elements())
             {
                 if (child.Name.LocalName == "VisualStateManager.VisualStateGroups")
                 {
                     foreach (XElement group in child.Elements())
                     {
-                        var stateGroup = new VisualStateGroup { Name = (string)group.Attributes().FirstOrDefault(a => a.Name.LocalName == "Name") };
+                        var stateGroup = new VisualStateGroup();
                         foreach (XElement state in group.Elements())
-                            stateGroup.States.Add(new VisualState { Name = (string)state.Attributes().FirstOrDefault(a => a.Name.LocalName == "Name") });
+                            stateGroup.States.Add(new VisualState { Name = XamlName(state) });
                         built._visualStateGroups.Add(stateGroup);
                     }
                 }
@@ -378,6 +367,11 @@ namespace System.Windows.Controls
                     ((ContentControl)built).Content = Build(child);
             }
             return built;
+        }
+
+        private static string XamlName(XElement element)
+        {
+            return (string)element.Attributes().FirstOrDefault(attribute => attribute.Name.LocalName == "Name");
         }
 
         public virtual void OnApplyTemplate()
