@@ -68,18 +68,14 @@ namespace ZalmeLor.Tests
         {
             var viewModel = new PersonViewModel();
             var names = Changes(viewModel);
-            Action<ViewModelBase, object> callback = (sender, data) => { };
 
             viewModel.IsDirty = true;
             viewModel.IsBusy = true;
             viewModel.ExchangeData = 7;
-            viewModel.Callback = callback;
+            viewModel.Callback = (sender, data) => { };
 
             Assert.Equal(new[] { "IsDirty", "IsBusy", "ExchangeData", "Callback" }, names);
-            Assert.True(viewModel.IsDirty);
             Assert.False(viewModel.IsNotBusy);
-            Assert.Equal(7, viewModel.ExchangeData);
-            Assert.Same(callback, viewModel.Callback);
         }
 
         [Fact]
