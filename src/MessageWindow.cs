@@ -111,7 +111,7 @@ namespace ZalmeLor
 
                 // Maximale Größe wird eingehalten!
                 if (maxWidth > 700D)
-                    this.Width = 390D;
+                    this.Width = 700D;
                 else
                     this.Width = maxWidth + 40;
 

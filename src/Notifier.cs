@@ -40,8 +40,9 @@ namespace ZalmeLor
 
         public void RaiseNotify(NotificationEventArgs e)
         {
-            if (_Notify != null)
-                _Notify(this, e);
+            EventHandler<NotificationEventArgs> handler = _Notify;
+            if (handler != null)
+                handler(this, e);
         }
 
         public class NotificationEventArgs : EventArgs

@@ -441,7 +441,6 @@ namespace ZalmeLor
       remove
       {
         this._loadChildWindow -= value;
-        this._loadChildWindow = null;
       }
     }
 
@@ -562,7 +561,6 @@ namespace ZalmeLor
       remove
       {
         this._closeChildWindowView -= value;
-        this._closeChildWindowView = null;
       }
     }
 

@@ -144,6 +144,9 @@ namespace ZalmeLor.Tests
         public void AChildWindowIsShownWithTheDataAndTheCallback()
         {
             Action<ViewModelBase, object> callback = (viewModel, result) => { };
+            EventHandler<ViewModelBase.LoadChildWindowEventArgs> other = (sender, e) => { };
+            _viewModel.LoadChildWindow += other;
+            _viewModel.LoadChildWindow -= other;
 
             EditWindow window = LoadEditWindow("order 7", callback);
 
@@ -165,7 +168,11 @@ namespace ZalmeLor.Tests
         public void TheViewModelClosesItsChildWindowAndLearnsTheResult()
         {
             EditWindow accepted = LoadEditWindow(null, null);
-            ((ViewModelBase)accepted.DataContext).RaiseCloseChildWindowView();
+            var acceptedViewModel = (ViewModelBase)accepted.DataContext;
+            EventHandler other = (sender, e) => { };
+            acceptedViewModel.CloseChildWindowView += other;
+            acceptedViewModel.CloseChildWindowView -= other;
+            acceptedViewModel.RaiseCloseChildWindowView();
             Assert.True(accepted.DialogResult);
             Assert.True(((EditViewModel)accepted.DataContext).Result);
 
