@@ -85,6 +85,15 @@ namespace ZalmeLor.Tests
             return (PageViewModel)((FrameworkElement)_navigator.Shown(2)).DataContext;
         }
 
+        private static ChildWindow AssertQuestion(string caption, string question, params string[] buttonCaptions)
+        {
+            ChildWindow window = Screen.OnlyOpenWindow();
+            Assert.Equal(caption, window.Title);
+            Assert.Equal(question, Screen.Text(window));
+            Assert.Equal(buttonCaptions, Screen.Buttons(window).Select(button => button.Content));
+            return window;
+        }
+
         [Fact]
         public void TheDefaultViewIsShownOnceTheNavigatorIsLoaded()
         {
@@ -140,10 +149,7 @@ namespace ZalmeLor.Tests
             ShownViewModel().IsDirty = true;
 
             NavigateTo(typeof(PageB));
-            ChildWindow question = Screen.OnlyOpenWindow();
-            Assert.Equal("Save", question.Title);
-            Assert.Equal("You changed your data. Do you want to save them before?", Screen.Text(question));
-            Assert.Equal(new[] { "Do not save", "Go back to save" }, Screen.Buttons(question).Select(button => button.Content));
+            ChildWindow question = AssertQuestion("Save", "You changed your data. Do you want to save them before?", "Do not save", "Go back to save");
             Assert.Same(style, question.Style);
             Assert.Same(pageA, _navigator.Shown(2));
 
@@ -168,10 +174,7 @@ namespace ZalmeLor.Tests
             ShownViewModel().IsDirty = true;
 
             NavigateTo(typeof(PageB));
-            ChildWindow question = Screen.OnlyOpenWindow();
-            Assert.Equal("Unsaved", question.Title);
-            Assert.Equal("Drop the changes?", Screen.Text(question));
-            Assert.Equal(new[] { "Drop", "Keep" }, Screen.Buttons(question).Select(button => button.Content));
+            ChildWindow question = AssertQuestion("Unsaved", "Drop the changes?", "Drop", "Keep");
 
             question.Close();
             Assert.IsType<PageB>(_navigator.Shown(2));
