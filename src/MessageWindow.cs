@@ -19,9 +19,9 @@ namespace ZalmeLor
         public MessageWindow(string message, string caption, Action<object> callback, Style style)
         {
 
-                List<MessageWindowButton> widowButton = new List<MessageWindowButton>();
-                widowButton.Add(new MessageWindowButton() { Caption = "OK" });
-                Init(message, caption, widowButton, callback, style);
+                List<MessageWindowButton> windowButtons = new List<MessageWindowButton>();
+                windowButtons.Add(new MessageWindowButton() { Caption = "OK" });
+                Init(message, caption, windowButtons, callback, style);
         }
 
         public MessageWindow(string message, string caption, IList<MessageWindowButton> buttons, Action<object> callback, Style style)
@@ -46,7 +46,7 @@ namespace ZalmeLor
                 gridPanel.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(0D, GridUnitType.Auto) });
 
                 // StackPanel for message text is the top row of the grid
-                StackPanel buttonPanel = new StackPanel();
+                StackPanel messagePanel = new StackPanel();
 
                 TextBlock ctrlMessage = new TextBlock();
 
@@ -66,15 +66,15 @@ namespace ZalmeLor
                 ctrlMessage.TextWrapping = TextWrapping.Wrap;
                 maxWidth = Math.Max(maxWidth, ctrlMessage.ActualWidth);
 
-                buttonPanel.Children.Add(ctrlMessage);
-                gridPanel.Children.Add(buttonPanel);
+                messagePanel.Children.Add(ctrlMessage);
+                gridPanel.Children.Add(messagePanel);
 
                 // StackPanel with buttons is the bottom row of the grid
-                StackPanel messagePanel = new StackPanel();
+                StackPanel buttonPanel = new StackPanel();
                 // Row index 2 is past the two defined rows; the grid places it in its last row.
-                messagePanel.SetValue(Grid.RowProperty, 2);
-                messagePanel.Orientation = Orientation.Horizontal;
-                messagePanel.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
+                buttonPanel.SetValue(Grid.RowProperty, 2);
+                buttonPanel.Orientation = Orientation.Horizontal;
+                buttonPanel.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
 
                 double buttonsWidth = 0;
                 bool isFirstButton = true;
@@ -102,10 +102,10 @@ namespace ZalmeLor
                     maxWidth = Math.Max(maxWidth, buttonsWidth);
                     button.Click += button_Click;
 
-                    messagePanel.Children.Add(button);
+                    buttonPanel.Children.Add(button);
                 }
 
-                gridPanel.Children.Add(messagePanel);
+                gridPanel.Children.Add(buttonPanel);
 
                 // Set width of Dialogbox = messagebox width +40
 
