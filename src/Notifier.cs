@@ -19,8 +19,7 @@ namespace ZalmeLor
                 do
                 {
                     original = _Notify;
-                    handler = original;
-                    handler = (EventHandler<NotificationEventArgs>)Delegate.Combine(handler, value);
+                    handler = (EventHandler<NotificationEventArgs>)Delegate.Combine(original, value);
                 } while(Interlocked.CompareExchange(ref _Notify, handler, original) != original);
             }
             remove
@@ -32,8 +31,7 @@ namespace ZalmeLor
                 do
                 {
                     original = _Notify;
-                    handler = original;
-                    handler = (EventHandler<NotificationEventArgs>)Delegate.Remove(handler, value);
+                    handler = (EventHandler<NotificationEventArgs>)Delegate.Remove(original, value);
                 } while (Interlocked.CompareExchange(ref _Notify, handler, original) != original);
             }
         }
